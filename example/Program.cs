@@ -23,7 +23,12 @@ while((linea=Console.ReadLine())!=null){
 			case "click": Raton(N(1), N(2)); Engine.Frame(press: true); Engine.Frame(release: true); break;
 			case "escape": Engine.Frame(escape: true); break;
 			case "send": Busca(string.Join(" ", p[1..^1]))?.SendMessage(p[^1]); Engine.Frame(); break;
-			case "toggle": Busca(p[1])?.GetComponent<Toggle>().isOn=p[2]=="on"; Engine.Frame(); break;
+			case "toggle":
+				var t=Busca(p[1])?.GetComponent<Toggle>();
+				if(t)
+					t.isOn=p[2]=="on";
+				Engine.Frame();
+				break;
 			case "show": Muestra(); break;
 			default: Console.WriteLine(uso); break;
 		}
