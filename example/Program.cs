@@ -9,6 +9,7 @@ using UnityEngine.UI;
 const string uso="commands: wait S | press X Y | release X Y | click X Y | escape | send OBJECT METHOD | toggle NAME on|off | show";
 Escenas.Registra();
 Engine.Load("encasa");
+Engine.Frame();
 string linea;
 while((linea=Console.ReadLine())!=null){
 	var p=linea.Split(' ', StringSplitOptions.RemoveEmptyEntries);
