@@ -53,9 +53,10 @@ static GameObject Busca(string nombre){
 // Each active object with its tag, its position and, where the camera sees it, its screen point;
 // then the value of its Text, Image, Toggle, muted AudioSource and emitting ParticleSystem.
 static void Muestra(){
+	var camara=Camera.main;
 	foreach(var g in Engine.scene.Where(g => g.activeInHierarchy)){
 		var s=g.name + " [" + g.tag + "] " + g.transform.position;
-		var v=Camera.main.WorldToScreenPoint(g.transform.position);
+		var v=camara.WorldToScreenPoint(g.transform.position);
 		if(v.z>0 && v.x>=0 && v.x<=Screen.width && v.y>=0 && v.y<=Screen.height)
 			s+=$" screen {v.x:0} {v.y:0}";
 		if(g.GetComponent<Text>() is Text t)
