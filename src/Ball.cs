@@ -31,7 +31,7 @@ public class Ball : MonoBehaviour {
 				// Destroy is deferred to the end of the frame, so the checks below still run; the
 				// last branch skips Zombie, so no decal is made.
 				GameObject.Find("zombie").GetComponent("Animation_S").SendMessage("Recibe", hit);
-				hit.transform.Translate(hit.transform.forward*0.1f);
+				hit.transform.Translate(Vector3.forward*0.1f);
 				Destroy(gameObject);
 			}
 			if(hit.transform.gameObject.tag=="Enemigo"){

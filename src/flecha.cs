@@ -43,10 +43,10 @@ public class flecha : MonoBehaviour {
 			transform.parent=hit.transform;
 			Destroy(gameObject, 45);
 		}
-		// At speed 200 a range of 100 is passed after half a second; the arrow then lasts 10 more
-		// seconds.
+		// At speed 200 a range of 100 is passed after half a second; an arrow that hit nothing then
+		// lasts 10 more seconds.
 		dist+=Time.deltaTime*speed;
-		if(dist>=range)
+		if(dist>=range && !Tocaalgo)
 	        Destroy(gameObject, 10);
 	}
 	

@@ -218,10 +218,9 @@ public class raycamcementerio : MonoBehaviour
                     TotalCreadas++;
                 }
         }
-        if (Pulsado)
+        if (Pulsado && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 10))
         {
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 10) &&
-                GameObject.Find("M4A1"))
+            if (GameObject.Find("M4A1"))
                 GameObject.Find("M4A1").GetComponent("rifleasalto").SendMessage("OrientaArma", hit.point);
             if (GameObject.Find("LanzaLLamas"))
                 GameObject.Find("LanzaLLamas").GetComponent("lanzallamas").SendMessage("OrientaArma", hit.point);

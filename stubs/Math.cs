@@ -10,6 +10,7 @@ namespace UnityEngine {
 			this.y = y;
 			this.z = z;
 		}
+		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => (float)Math.Sqrt(Dot(this, this));
 		public Vector3 normalized => this * (1 / magnitude);
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;

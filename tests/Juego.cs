@@ -137,6 +137,15 @@ public class Juego {
 			Click(new Vector3(400, 50, 0));
 			Engine.Run(0.2f);
 		}));
+		// Held where the ray meets nothing within 10 units, a weapon keeps its aim.
+		var lanza = new GameObject("LanzaLLamas");
+		lanza.AddComponent<AudioSource>();
+		lanza.AddComponent<lanzallamas>();
+		lanza.transform.position = Camera.main.transform.position;
+		Input.mousePosition = new Vector3(400, 470, 0);
+		Engine.Frame(press: true);
+		Engine.Frame();
+		Assert.Equal(Quaternion.identity, lanza.transform.rotation);
 	}
 
 	[Fact]
