@@ -136,7 +136,7 @@ namespace UnityEngine {
 			get => padre ? padre.rotation * localRotation : localRotation;
 			set => localRotation = padre ? Quaternion.Inverse(padre.rotation) * value : value;
 		}
-		public Vector3 forward => rotation * new Vector3(0, 0, 1);
+		public Vector3 forward => rotation * Vector3.forward;
 		public void Translate(Vector3 translation) => position += rotation * translation;
 		public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
