@@ -42,35 +42,35 @@ public class menuobjetos : MonoBehaviour {
 		IconoSup.sprite=Iconos[2];
 		ObjSeleccionado=2;
 		PanelLoading.SetActive(false);
-		ProcesaLeccion();
+		ProcesaSeleccion();
 	}
 	
 	public void BotonLanzaLLamas(){
 		ObjSeleccionado=1;
-		ProcesaLeccion();
+		ProcesaSeleccion();
 	}
 	
 	public void BotonRayo(){
 		ObjSeleccionado=0;
-		ProcesaLeccion();
+		ProcesaSeleccion();
 	}
 	
 	public void BotonM4A1(){
 		ObjSeleccionado=2;
-		ProcesaLeccion();
+		ProcesaSeleccion();
 	}
 	
 	public void BotonAK47(){
 		ObjSeleccionado=3;
-		ProcesaLeccion();
+		ProcesaSeleccion();
 	}
 	
 	public void BotonArco(){
 		ObjSeleccionado=4;
-		ProcesaLeccion();
+		ProcesaSeleccion();
 	}
 	
-	public void ProcesaLeccion(){
+	public void ProcesaSeleccion(){
 		audio.PlayOneShot(SonidoBtn);
 		IconoSup.sprite=Iconos[ObjSeleccionado];
 		MenuObj.isOn=false;
