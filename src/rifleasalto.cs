@@ -16,7 +16,7 @@ public class rifleasalto : MonoBehaviour
 
     private Vector3 posorig;
 
-    private GameObject bala;
+    private GameObject flechaCargada;
 
     public virtual void OrientaArma(Vector3 dest)
     {
@@ -34,9 +34,9 @@ public class rifleasalto : MonoBehaviour
     {
         // Only one arrow is loaded at a time, and it is parented to the weapon so it moves along
         // with it.
-        if (bala == null)
-            bala = (GameObject) Instantiate(SoloFlecha, spawnPoint.position, spawnPoint.rotation);
-        bala.transform.parent = gameObject.transform;
+        if (flechaCargada == null)
+            flechaCargada = (GameObject) Instantiate(SoloFlecha, spawnPoint.position, spawnPoint.rotation);
+        flechaCargada.transform.parent = gameObject.transform;
     }
 
     public virtual void Dispara(Vector3 dest)
@@ -47,9 +47,9 @@ public class rifleasalto : MonoBehaviour
         audio.PlayOneShot(SonidoDisp);
         var go = (GameObject) Instantiate(Bala, spawnPoint.position, spawnPoint.rotation);
         // When an arrow was loaded, it is consumed and the shot uses half the force.
-        if (bala)
+        if (flechaCargada)
         {
-            Destroy(bala);
+            Destroy(flechaCargada);
             go.rigidbody.AddForce(spawnPoint.forward*500);
         }
         else
