@@ -85,7 +85,7 @@ public class raycamcementerio : MonoBehaviour
         PanelInfo.SetActive(false);
         FinEtapa = false;
         TiempoUp = 2;
-        StartCoroutine_Auto(MuestraArma());
+        StartCoroutine(MuestraArma());
     }
 
     public virtual void ReciboDolor()
@@ -155,7 +155,7 @@ public class raycamcementerio : MonoBehaviour
 
     public virtual void Salir()
     {
-        StartCoroutine_Auto(SalYa());
+        StartCoroutine(SalYa());
     }
 
     public virtual IEnumerator SalYa()

@@ -103,7 +103,6 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool iniciado;
 		public void StartCoroutine(IEnumerator routine) => Engine.Sigue(this, routine);
-		public void StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 	}
 
 	public class Transform : Component {
