@@ -13,9 +13,8 @@ public class FlyWings : MonoBehaviour {
 		 // PingPong runs 0..1, times the range of 1.5, minus 0.5, so the z scale sweeps from -0.5
 		 // to 1 and back; below zero the wings flip.
 		 var scaleZ = Mathf.PingPong(Time.time*freq,1)*scaleRange+downSize;
-		 var scale = scaleZ;
 		 var vec= wings.localScale;
-		 vec.z=scale;
+		 vec.z=scaleZ;
 		 wings.localScale=vec;
 	 }
 }

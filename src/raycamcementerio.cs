@@ -130,10 +130,9 @@ public class raycamcementerio : MonoBehaviour
 
     public virtual void FinalEtapa()
     {
-        var terminada = true;
         // The stage can only be scored once, so the saved total is not bumped again on each frame
         // after the camera stops.
-        if (FinEtapa == terminada)
+        if (FinEtapa)
             return;
         FinEtapa = true;
         TotalSkulls.text = TotalCreadas.ToString();
@@ -182,9 +181,8 @@ public class raycamcementerio : MonoBehaviour
         // Spawning stops a little earlier, at -19.
         if (transform.position.z >= -19.5f)
         {
-            var z = transform.position.z - Time.deltaTime*0.1f;
             var posicion = transform.position;
-            posicion.z = z;
+            posicion.z -= Time.deltaTime*0.1f;
             transform.position = posicion;
         }
         else
