@@ -26,7 +26,7 @@ public class RayCast : MonoBehaviour {
 		string script=ObjetoActual==1 ? "lanzallamas" : "rifleasalto";
 		if(Input.GetMouseButtonDown(0)){
 			// Presses in the bottom fifth of the screen are ignored, as in raycamcementerio.
-			if(!(Input.mousePosition.y >= Screen.height/5))
+			if(Input.mousePosition.y < Screen.height/5)
 				return;
 			Pulsado=true;
 			// The bow loads its arrow on the press.

@@ -172,7 +172,7 @@ public class raycamcementerio : MonoBehaviour
     public virtual void Update()
     {
         // The red damage screen stays up for at least 0.1 s after ReciboDolor.
-        if (PantallaRoja.active && !(TiempoRoja <= 0) && !(Time.time - TiempoRoja <= 0.1f))
+        if (PantallaRoja.active && TiempoRoja > 0 && Time.time - TiempoRoja > 0.1f)
         {
             TiempoRoja = 0;
             PantallaRoja.SetActive(false);
@@ -192,19 +192,19 @@ public class raycamcementerio : MonoBehaviour
             Salir();
         // TDisp holds the time of the last shot. It resets to 0 after 0.05 s, and only then is the
         // next shot allowed.
-        if (!(TDisp <= 0) && !(Time.time - TDisp <= 0.05f))
+        if (TDisp > 0 && Time.time - TDisp > 0.05f)
             TDisp = 0;
         // Spawning only happens after the first 2 seconds, on frames whose whole second is a
         // multiple of 3. Because of this, several skulls can appear within that one second, up to
         // MaxCalaveras.
-        if (!(Time.timeSinceLevelLoad <= 2) &&
+        if (Time.timeSinceLevelLoad > 2 &&
             Mathf.FloorToInt(Time.timeSinceLevelLoad)%3 == 0 &&
             !FinEtapa)
         {
             if (CartelIni.active)
                 CartelIni.SetActive(false);
             if (ContaCalaveras < MaxCalaveras)
-                if (!(transform.position.z <= -19))
+                if (transform.position.z > -19)
                 {
                     // Range(0, 13) returns 0 to 12, so Calavera appears for 10 of the 13 values
                     // and Calavera2 for the other 3.
@@ -228,7 +228,7 @@ public class raycamcementerio : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             // Presses in the bottom fifth of the screen are ignored and do not start aiming.
-            if (!(Input.mousePosition.y >= Screen.height/5))
+            if (Input.mousePosition.y < Screen.height/5)
                 return;
             Pulsado = true;
         }
@@ -237,7 +237,7 @@ public class raycamcementerio : MonoBehaviour
             Pulsado = false;
             // Pulsado is cleared before the bottom-fifth check, so releasing the press low on the
             // screen still stops the aiming.
-            if (!(Input.mousePosition.y >= Screen.height/5))
+            if (Input.mousePosition.y < Screen.height/5)
                 return;
             if (TDisp == 0 && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 10))
             {
