@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class musicajuego : MonoBehaviour {
 	
-	public musicajuego(){
-		
-	}
-	
 	public void Start(){
 		// Only a saved value of 1 unmutes; an unset key reads 0, so music starts muted.
 		if(PlayerPrefs.GetInt("Musica")==1)

@@ -5,16 +5,9 @@ using UnityEngine.UI;
 
 public class raycamcementerio : MonoBehaviour
 {
-    public raycamcementerio()
-    {
-        ObjetoActual = 2;
-        MaxCalaveras = 3;
-        TiempoUp = 2;
-    }
-
     private bool Pulsado;
 
-    private int ObjetoActual;
+    private int ObjetoActual = 2;
 
     private RaycastHit hit;
 
@@ -32,7 +25,7 @@ public class raycamcementerio : MonoBehaviour
 
     private bool FinEtapa;
 
-    private int MaxCalaveras;
+    private int MaxCalaveras = 3;
 
     private int TotalCreadas;
 
@@ -48,7 +41,7 @@ public class raycamcementerio : MonoBehaviour
 
     public AudioClip Beep;
 
-    private float TiempoUp;
+    private float TiempoUp = 2;
 
     public GameObject Fusil;
 
