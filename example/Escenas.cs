@@ -157,9 +157,9 @@ public static class Escenas {
 		m.MenuObj.onValueChanged.AddListener(v => m.OcultaArmas());
 		m.MenuTienda.onValueChanged.AddListener(v => m.OcultaArmas());
 		m.Panel=Objeto("Panel", 0, 0, 0, canvas, false);
-		m.Iconos=new Sprite[5];
 		string[] iconos={"Rayo", "LanzaLLamas", "M4A1", "AK47", "Arco"};
-		for(int i=0; i<5; i++)
+		m.Iconos=new Sprite[iconos.Length];
+		for(int i=0; i<iconos.Length; i++)
 			m.Iconos[i]=new Sprite{name=iconos[i]};
 		m.IconoSup=Objeto("IconoSup", 0, 0, 0, canvas).AddComponent<Image>();
 		m.SonidoBtn=Clip("Boton");

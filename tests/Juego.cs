@@ -220,7 +220,7 @@ public class Juego {
 		string[] armas = { "LanzaLLamas", "M4A1", "Ak-47", "Arco" };
 		IEnumerable<string> Vistas() => armas.Where(a => GameObject.Find(a));
 		var menu = GameObject.Find("MenuObj").GetComponent<Toggle>();
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < botones.Length; i++) {
 			menu.isOn = true;
 			Assert.Empty(Vistas());
 			Assert.NotNull(GameObject.Find("Panel"));
